@@ -1,0 +1,6 @@
+using Zalvotia.Ics.MessageNumber;
+
+namespace Zalvotia.Ics.HighFormwork.MessageNumber;
+
+[DependsOn(typeof(HighFormworkDomainModule), typeof(MessageNumberModule))]
+public class HighFormworkMessageNumberModule : AbpModule;

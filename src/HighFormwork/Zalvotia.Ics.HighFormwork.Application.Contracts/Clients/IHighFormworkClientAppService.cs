@@ -1,0 +1,5 @@
+namespace Zalvotia.Ics.HighFormwork.Clients;
+
+public interface IHighFormworkClientAppService : IApplicationService;
+
+public interface IHighFormworkClientNodeAppService : IApplicationService;

@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.HighFormwork.Records;
+
+public interface IHighFormworkRecordAppService : IApplicationService;

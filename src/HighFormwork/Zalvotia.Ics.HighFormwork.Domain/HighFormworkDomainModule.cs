@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.HighFormwork;
+
+public class HighFormworkDomainModule : AbpModule;

@@ -1,0 +1,7 @@
+using Microsoft.Extensions.Localization;
+
+[assembly: RootNamespace("Zalvotia.Ics.HighFormwork")]
+
+namespace Zalvotia.Ics.HighFormwork.Localization;
+
+public class HighFormworkResource;

@@ -1,0 +1,18 @@
+// Stand-in for ABP's DTO base classes.
+namespace Volo.Abp.Application.Dtos;
+
+public class EntityDto<TKey>
+{
+    public TKey Id { get; set; }
+}
+
+public record ListResultDto<T>(IReadOnlyList<T> Items);
+
+public record PagedResultDto<T>(long TotalCount, IReadOnlyList<T> Items) : ListResultDto<T>(Items);
+
+public class PagedAndSortedResultRequestDto
+{
+    public int SkipCount { get; set; }
+    public int MaxResultCount { get; set; } = 10;
+    public string Sorting { get; set; }
+}

@@ -1,4 +1,4 @@
-using Zalvotia.Ics.MessageNumber;
+using Zalvotia.Ics.MessageNumber.Toolbars;
 
 namespace Zalvotia.Ics.HighFormwork.MessageNumber;
 

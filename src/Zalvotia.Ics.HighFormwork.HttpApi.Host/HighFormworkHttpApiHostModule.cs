@@ -3,17 +3,11 @@ using Zalvotia.Ics.HighFormwork.MessageNumber;
 
 namespace Zalvotia.Ics.HighFormwork;
 
-[DependsOn(
-    typeof(HighFormworkApplicationModule),
-    typeof(HighFormworkEntityFrameworkCoreModule),
-    typeof(HighFormworkMessageNumberModule)
-    )]
+[DependsOn(typeof(HighFormworkApplicationModule), typeof(HighFormworkEntityFrameworkCoreModule), typeof(HighFormworkMessageNumberModule))]
 public class HighFormworkHttpApiHostModule : AbpModule
 {
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
-        context.Services.AddDistributedMemoryCache();
-        context.Services.AddLocalization();
-        context.Services.AddAbpControllers();
+        context.Services.AddDistributedMemoryCache().AddLocalization().AddAbpControllers();
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for ABP's application module.
+// ABP stand-in: application module.
 namespace Volo.Abp.Application;
 
 public class AbpDddApplicationModule : AbpModule;

@@ -1,4 +1,4 @@
-// Stand-in for ABP's application service base classes.
+// ABP stand-in: application service base classes.
 using System.Linq.Dynamic.Core;
 using AutoMapper;
 using Volo.Abp.Authorization;
@@ -22,7 +22,7 @@ public abstract class ApplicationService : IApplicationService
 }
 
 public abstract class ReadOnlyAppService<TEntity, TEntityDto, TKey, TGetListInput>(IRepository<TEntity, TKey> repository)
-    : ApplicationService where TEntity : Entity<TKey> where TGetListInput : PagedAndSortedResultRequestDto
+    : ApplicationService where TGetListInput : PagedAndSortedResultRequestDto
 {
     protected IRepository<TEntity, TKey> Repository { get; } = repository;
     protected virtual string GetPolicyName { get; set; }
@@ -39,7 +39,7 @@ public abstract class ReadOnlyAppService<TEntity, TEntityDto, TKey, TGetListInpu
         await CheckPolicyAsync(GetListPolicyName);
         var query = await CreateFilteredQueryAsync(input);
         var page = query.OrderBy(string.IsNullOrWhiteSpace(input.Sorting) ? "Id" : input.Sorting).Skip(input.SkipCount).Take(input.MaxResultCount);
-        return new(await Repository.AsyncExecuter.CountAsync(query), await MapToGetListOutputDtosAsync(await Repository.AsyncExecuter.ToListAsync(page)));
+        return new(await query.CountAsync(), await MapToGetListOutputDtosAsync(await page.ToListAsync()));
     }
 
     protected virtual Task<IQueryable<TEntity>> CreateFilteredQueryAsync(TGetListInput input) => Repository.GetQueryableAsync();
@@ -56,7 +56,7 @@ public abstract class ReadOnlyAppService<TEntity, TEntityDto, TKey, TGetListInpu
 
 public abstract class CrudAppService<TEntity, TEntityDto, TKey, TGetListInput, TCreateInput, TUpdateInput>(IRepository<TEntity, TKey> repository)
     : ReadOnlyAppService<TEntity, TEntityDto, TKey, TGetListInput>(repository)
-    where TEntity : Entity<TKey> where TGetListInput : PagedAndSortedResultRequestDto
+    where TGetListInput : PagedAndSortedResultRequestDto
 {
     protected virtual string CreatePolicyName { get; set; }
     protected virtual string UpdatePolicyName { get; set; }

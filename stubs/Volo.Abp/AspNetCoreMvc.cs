@@ -1,4 +1,4 @@
-// Stand-in for ABP's auto API controllers: serves application services on api/app routes.
+// ABP stand-in: auto API controllers.
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Authorization;
@@ -18,57 +18,45 @@ public static class AbpMvcServiceCollectionExtensions
     public static IMvcBuilder AddAbpControllers(this IServiceCollection services)
     {
         var controllers = new AbpAutoApiControllers(services.Select(d => d.ServiceType).Where(t => t.IsSubclassOf(typeof(ApplicationService))).ToList());
-        return services.AddControllers(options =>
-            {
-                options.Conventions.Add(controllers);
-                options.Filters.Add(controllers);
-            })
-            .ConfigureApplicationPartManager(manager => manager.FeatureProviders.Add(controllers))
-            .AddControllersAsServices();
+        return services.AddControllers(options => { options.Conventions.Add(controllers); options.Filters.Add(controllers); })
+            .ConfigureApplicationPartManager(manager => manager.FeatureProviders.Add(controllers)).AddControllersAsServices();
     }
 }
 
 internal class AbpAutoApiControllers(List<Type> serviceTypes)
-    : IApplicationFeatureProvider<ControllerFeature>, IApplicationModelConvention, IAsyncActionFilter, IExceptionFilter
+    : IApplicationFeatureProvider<ControllerFeature>, IActionModelConvention, IAsyncActionFilter, IExceptionFilter
 {
     public void PopulateFeature(IEnumerable<ApplicationPart> parts, ControllerFeature feature) =>
         serviceTypes.ForEach(t => feature.Controllers.Add(t.GetTypeInfo()));
 
-    public void Apply(ApplicationModel application)
+    public void Apply(ActionModel action)
     {
-        foreach (var action in application.Controllers.SelectMany(c => c.Actions))
-        {
-            var name = action.ActionName;
-            var verb = name.StartsWith("Get") ? "GET" : name == "Update" ? "PUT" : name == "Delete" ? "DELETE" : "POST";
-            var id = action.Parameters.Any(p => p.ParameterName == "id") ? "/{id}" : "";
-            var path = Kebab(Regex.Replace(name, "^(Get(List)?|Create|Update|Delete)$|^Get", ""));
-            var selector = action.Selectors[0];
-            selector.AttributeRouteModel = new(new RouteAttribute($"api/app/{Kebab(action.Controller.ControllerName.Replace("AppService", ""))}{id}/{path}".TrimEnd('/')));
-            selector.ActionConstraints.Add(new HttpMethodActionConstraint([verb]));
-            foreach (var metadata in selector.EndpointMetadata.OfType<IAuthorizeData>().ToList()) selector.EndpointMetadata.Remove(metadata);
-            foreach (var parameter in action.Parameters.Where(p => verb is "POST" or "PUT" && p.ParameterType.IsClass && p.ParameterType != typeof(string)))
-                parameter.BindingInfo = new BindingInfo { BindingSource = BindingSource.Body };
-        }
+        var name = action.ActionName;
+        var verb = name.StartsWith("Get") ? "GET" : name == "Update" ? "PUT" : name == "Delete" ? "DELETE" : "POST";
+        var id = action.Parameters.Any(p => p.ParameterName == "id") ? "/{id}" : "";
+        var path = Kebab(Regex.Replace(name, "^(Get(List)?|Create|Update|Delete)$|^Get", ""));
+        var selector = action.Selectors[0];
+        selector.AttributeRouteModel = new(new RouteAttribute($"api/app/{Kebab(action.Controller.ControllerName.Replace("AppService", ""))}{id}/{path}".TrimEnd('/')));
+        selector.ActionConstraints.Add(new HttpMethodActionConstraint([verb]));
+        foreach (var metadata in selector.EndpointMetadata.OfType<IAuthorizeData>().ToList()) selector.EndpointMetadata.Remove(metadata);
+        foreach (var parameter in action.Parameters.Where(p => verb is "POST" or "PUT" && p.ParameterType.IsClass && p.ParameterType != typeof(string)))
+            parameter.BindingInfo = new BindingInfo { BindingSource = BindingSource.Body };
     }
 
     public async Task OnActionExecutionAsync(ActionExecutingContext context, ActionExecutionDelegate next)
     {
-        var authorize = ((ControllerActionDescriptor)context.ActionDescriptor).MethodInfo.GetCustomAttribute<AuthorizeAttribute>();
-        await ((ApplicationService)context.Controller).CheckPolicyAsync(authorize?.Policy);
+        var method = ((ControllerActionDescriptor)context.ActionDescriptor).MethodInfo;
+        await ((ApplicationService)context.Controller).CheckPolicyAsync(method.GetCustomAttribute<AuthorizeAttribute>()?.Policy);
         await using var transaction = await context.HttpContext.RequestServices.GetRequiredService<DbContext>().Database.BeginTransactionAsync();
         if ((await next()).Exception == null) await transaction.CommitAsync();
     }
 
     public void OnException(ExceptionContext context)
     {
-        context.Result = context.Exception switch
-        {
-            EntityNotFoundException => new NotFoundResult(),
-            AbpAuthorizationException => new StatusCodeResult(403),
-            _ => null
-        };
+        if (context.Exception is EntityNotFoundException or AbpAuthorizationException)
+            context.Result = new StatusCodeResult(context.Exception is EntityNotFoundException ? 404 : 403);
         context.ExceptionHandled = context.Result != null;
     }
 
-    private static string Kebab(string name) => Regex.Replace(name, "(?<!^)[A-Z]", "-$0").ToLowerInvariant();
+    private static string Kebab(string name) => Regex.Replace(name, "(?<!^)[A-Z]", "-$0").ToLower();
 }

@@ -1,4 +1,4 @@
-// Stand-in for ABP's authorization and the product's permission service: grants the names under "Permissions".
+// ABP stand-in: authorization and the permission service.
 namespace Volo.Abp.Authorization;
 
 public class AbpAuthorizationException(string message) : Exception(message);

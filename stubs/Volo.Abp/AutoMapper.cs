@@ -1,4 +1,4 @@
-// Stand-in for ABP's AutoMapper integration.
+// ABP stand-in: AutoMapper integration.
 using AutoMapper;
 using Microsoft.Extensions.Options;
 
@@ -10,7 +10,7 @@ public class AbpAutoMapperOptions
 {
     internal List<(System.Reflection.Assembly Assembly, bool Validate)> Maps { get; } = [];
 
-    public void AddMaps<TModule>(bool validate = false) => Maps.Add((typeof(TModule).Assembly, validate));
+    public void AddMaps<TModule>(bool validate) => Maps.Add((typeof(TModule).Assembly, validate));
 }
 
 public static class AbpAutoMapperServiceCollectionExtensions

@@ -1,4 +1,4 @@
-// Stand-in for ABP's dependency injection marker.
+// ABP stand-in: dependency injection marker.
 namespace Volo.Abp.DependencyInjection;
 
 public interface ITransientDependency;

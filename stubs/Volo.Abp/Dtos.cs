@@ -1,4 +1,4 @@
-// Stand-in for ABP's DTO base classes.
+// ABP stand-in: DTO base classes.
 namespace Volo.Abp.Application.Dtos;
 
 public class EntityDto<TKey>
@@ -10,7 +10,7 @@ public record ListResultDto<T>(IReadOnlyList<T> Items);
 
 public record PagedResultDto<T>(long TotalCount, IReadOnlyList<T> Items) : ListResultDto<T>(Items);
 
-public class PagedAndSortedResultRequestDto
+public record PagedAndSortedResultRequestDto
 {
     public int SkipCount { get; set; }
     public int MaxResultCount { get; set; } = 10;

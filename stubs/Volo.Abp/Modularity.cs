@@ -1,4 +1,4 @@
-// Stand-in for ABP's module system.
+// ABP stand-in: module system.
 using System.Reflection;
 
 namespace Volo.Abp.Modularity;
@@ -32,7 +32,7 @@ public static class AbpApplicationServiceCollectionExtensions
         }
         AddModule(typeof(TStartupModule));
         foreach (var type in modules.Select(m => m.Assembly).Distinct().SelectMany(a => a.GetTypes())
-                     .Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericType && typeof(ITransientDependency).IsAssignableFrom(t)))
+                     .Where(t => !t.IsAbstract && typeof(ITransientDependency).IsAssignableFrom(t)))
         {
             services.AddTransient(type, provider =>
             {

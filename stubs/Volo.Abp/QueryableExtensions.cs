@@ -1,4 +1,4 @@
-// Stand-in for ABP's WhereIf extension.
+// ABP stand-in: WhereIf extension.
 using System.Linq.Expressions;
 
 namespace System.Linq;

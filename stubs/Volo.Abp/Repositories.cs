@@ -1,7 +1,7 @@
-// Stand-in for ABP's repositories, on EF Core.
+// ABP stand-in: repositories, on EF Core.
 namespace Volo.Abp.Domain.Repositories;
 
-public interface IRepository<TEntity, TKey> : ITransientDependency where TEntity : Entity<TKey>
+public interface IRepository<TEntity, TKey> : ITransientDependency
 {
     AsyncQueryableExecuter AsyncExecuter => new();
     Task<IQueryable<TEntity>> GetQueryableAsync();
@@ -18,8 +18,8 @@ public class AsyncQueryableExecuter
     public Task<List<T>> ToListAsync<T>(IQueryable<T> queryable) => queryable.ToListAsync();
 }
 
-public class EfCoreRepository<TDbContext, TEntity, TKey>(TDbContext dbContext) : IRepository<TEntity, TKey>
-    where TDbContext : DbContext where TEntity : Entity<TKey>
+public abstract class EfCoreRepository<TDbContext, TEntity, TKey>(TDbContext dbContext) : IRepository<TEntity, TKey>
+    where TDbContext : DbContext where TEntity : class
 {
     protected TDbContext DbContext { get; } = dbContext;
 

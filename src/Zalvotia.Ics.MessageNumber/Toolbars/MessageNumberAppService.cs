@@ -1,5 +1,7 @@
 namespace Zalvotia.Ics.MessageNumber.Toolbars;
 
+public class MessageNumberModule : AbpModule;
+
 public class MessageNumberAppService(IEnumerable<IMessageNumberAppServiceContributor> contributors) : ApplicationService
 {
     public async Task<ListResultDto<MessageNumberInfo>> GetListAsync()

@@ -25,3 +25,9 @@ public class HighFormworkRecord : Entity<Guid>
 }
 
 public class HighFormworkRecordEto;
+
+public interface IHighFormworkRecordRepository : IRepository<HighFormworkRecord, Guid>
+{
+    Task<HighFormworkRecord> GetCacheAsync(string deviceNo);
+    Task SetCacheAsync(string deviceNo, HighFormworkRecord record);
+}

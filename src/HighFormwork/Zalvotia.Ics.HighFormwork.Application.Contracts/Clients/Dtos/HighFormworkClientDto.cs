@@ -5,10 +5,7 @@ public class HighFormworkClientDto : EntityDto<Guid>
     public string Name { get; set; }
 }
 
-public class CreateUpdateHighFormworkClientDto
-{
-    public string Name { get; set; }
-}
+public record CreateUpdateHighFormworkClientDto(string Name);
 
 public class HighFormworkClientNodeDto : EntityDto<Guid>
 {
@@ -17,8 +14,4 @@ public class HighFormworkClientNodeDto : EntityDto<Guid>
     public string DeviceNo { get; set; }
 }
 
-public class CreateUpdateHighFormworkClientNodeDto
-{
-    public Guid ClientId { get; set; }
-    public string DeviceNo { get; set; }
-}
+public record CreateUpdateHighFormworkClientNodeDto(Guid ClientId, string DeviceNo);

@@ -31,28 +31,10 @@ public class CreateUpdateHighFormworkRecordDto
     public DateTime ServerTime { get; set; }
 }
 
-public class HighFormworkRecordPagedAndSortedResultRequestDto : PagedAndSortedResultRequestDto
-{
-    public Guid? ClientId { get; set; }
-    public bool OnlyAlarm { get; set; }
-    public DateTime? StartTime { get; set; }
-    public DateTime? EndTime { get; set; }
-}
+public record HighFormworkRecordPagedAndSortedResultRequestDto(Guid? ClientId, bool OnlyAlarm, DateTime? StartTime, DateTime? EndTime)
+    : PagedAndSortedResultRequestDto;
 
-public class HighFormworkRecordRequestDto
-{
-    public Guid ClientId { get; set; }
-    public DateTime StartTime { get; set; }
-    public DateTime EndTime { get; set; }
-}
+public record HighFormworkRecordRequestDto(Guid ClientId, DateTime StartTime, DateTime EndTime);
 
-public class CloseHighFormworkRecordDto
-{
-    public bool IsClosed { get; set; }
-    public DateTime? CloseTime { get; set; }
-    public Guid? CloserId { get; set; }
-    public string CloserName { get; set; }
-    public string ProblemReason { get; set; }
-    public string TreatmentMethod { get; set; }
-    public string ProcessingResults { get; set; }
-}
+public record CloseHighFormworkRecordDto(
+    bool IsClosed, DateTime? CloseTime, Guid? CloserId, string CloserName, string ProblemReason, string TreatmentMethod, string ProcessingResults);

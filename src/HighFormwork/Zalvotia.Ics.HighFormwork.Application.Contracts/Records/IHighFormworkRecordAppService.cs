@@ -1,3 +1,0 @@
-namespace Zalvotia.Ics.HighFormwork.Records;
-
-public interface IHighFormworkRecordAppService : IApplicationService;

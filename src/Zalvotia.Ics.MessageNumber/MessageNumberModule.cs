@@ -1,3 +1,0 @@
-namespace Zalvotia.Ics.MessageNumber;
-
-public class MessageNumberModule : AbpModule;

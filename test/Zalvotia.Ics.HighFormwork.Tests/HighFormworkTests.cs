@@ -1,12 +1,15 @@
 using Microsoft.AspNetCore.Builder;
 using Zalvotia.Ics.HighFormwork.Clients;
+using Zalvotia.Ics.HighFormwork.Records;
 using Xunit;
 
 namespace Zalvotia.Ics.HighFormwork;
 
 public class HighFormworkTests
 {
+    private static readonly DateTime Start = new(2026, 1, 1, 10, 0, 0);
     private readonly IServiceProvider _services;
+    private readonly Guid _clientId = Guid.NewGuid();
 
     public HighFormworkTests()
     {
@@ -14,10 +17,17 @@ public class HighFormworkTests
         builder.Configuration["ConnectionStrings:Default"] = $"Data Source={Path.GetTempFileName()}";
         builder.Services.AddApplication<HighFormworkHttpApiHostModule>();
         _services = builder.Build().Services.CreateScope().ServiceProvider;
-        Get<HighFormworkDbContext>().Database.EnsureCreated();
+        var dbContext = Get<HighFormworkDbContext>();
+        dbContext.Database.EnsureCreated();
+        dbContext.AddRange(new HighFormworkClientNode { ClientId = _clientId, DeviceNo = "D1" }, new HighFormworkClientNode { DeviceNo = "D2" });
+        foreach (var (deviceNo, minutes, weight, alarm) in new[] { ("D1", 12, 3, 0), ("D1", 5, 5, 1), ("D1", 10, -7, 0), ("D1", 25, 2, 1), ("D2", 6, 9, 1), ("D3", 7, 1, 1) })
+            dbContext.Add(new HighFormworkRecord { DeviceNo = deviceNo, RecordTime = Start.AddMinutes(minutes), Weight = weight, AlarmWei = alarm });
+        dbContext.SaveChanges();
     }
 
     private T Get<T>() => _services.GetRequiredService<T>();
+
+    private HighFormworkRecordAppService Records => Get<HighFormworkRecordAppService>();
 
     [Fact]
     public async Task Clients_are_created_updated_read_paged_and_deleted()
@@ -46,4 +56,24 @@ public class HighFormworkTests
         await Assert.ThrowsAsync<EntityNotFoundException>(() => service.CreateAsync(new(Guid.NewGuid(), "D2")));
         Assert.Equal("D1", Assert.Single((await service.GetAllListAsync(client.Id)).Items).DeviceNo);
     }
+
+    [Fact]
+    public async Task Record_list_filters_by_client_alarm_and_time_range() =>
+        Assert.Equal(5, Assert.Single((await Records.GetListAsync(new(_clientId, true, Start, Start.AddMinutes(20)))).Items).Weight);
+
+    [Fact]
+    public async Task Current_list_is_blank_until_the_cache_holds_a_record()
+    {
+        Assert.Equal(0, Assert.Single((await Records.GetCurrentListAsync(_clientId)).Items).Weight);
+        await Get<IHighFormworkRecordRepository>().SetCacheAsync("D1", new() { Weight = 4 });
+        Assert.Equal(4, Assert.Single((await Records.GetCurrentListAsync(_clientId)).Items).Weight);
+    }
+
+    [Fact]
+    public async Task All_list_is_oldest_first() =>
+        Assert.Equal([5, -7, 3, 2], (await Records.GetAllListAsync(new(_clientId, Start, Start.AddHours(1)))).Items.Select(x => x.Weight));
+
+    [Fact]
+    public async Task Report_keeps_the_largest_magnitude_of_each_ten_minutes() =>
+        Assert.Equal([5, -7, 2], (await Records.GetReportListAsync(new(_clientId, Start, Start.AddMinutes(30)))).Items.Select(x => x.Weight));
 }

@@ -141,7 +141,7 @@ public class HighFormworkRecordAppService :
                 dtoList.Add(dto);
                 
                 var datas = items
-                    .Where(x => x.DeviceNo == deviceNo&& x.RecordTime > currentTime&& x.RecordTime <currentTime.AddSeconds(diffTime.TotalSeconds)).ToList();
+                    .Where(x => x.DeviceNo == deviceNo&& x.RecordTime >= currentTime&& x.RecordTime <currentTime.AddSeconds(diffTime.TotalSeconds)).ToList();
                 if(datas!=null && datas.Count>0)
                 {
                     var max = datas.Max(x => x.Weight);

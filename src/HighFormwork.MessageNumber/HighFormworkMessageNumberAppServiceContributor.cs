@@ -25,7 +25,7 @@ public class HighFormworkMessageNumberAppServiceContributor(
     {
         var deviceNoArr = await _clientNodeRepository.GetDeviceNoArray(null);
         var queryable = await _repository.GetQueryableAsync();
-        var count =  await _repository.AsyncExecuter.CountAsync(queryable.Where(x=>deviceNoArr.Contains(x.DeviceNo)&&x.AlarmSP==1  && x.AlarmCJ == 1 && x.AlarmLGQJ == 1 && x.AlarmSPQJ == 1 && x.AlarmWei == 1));
+        var count =  await _repository.AsyncExecuter.CountAsync(queryable.Where(x=>deviceNoArr.Contains(x.DeviceNo)&&(x.AlarmSP==1  || x.AlarmCJ == 1 || x.AlarmLGQJ == 1 || x.AlarmSPQJ == 1 || x.AlarmWei == 1)));
         return new MessageNumberInfo()
         {
             Key = "HighFormwork",

@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Builder;
 using Zalvotia.Ics.HighFormwork.Clients;
 using Zalvotia.Ics.HighFormwork.Records;
+using Zalvotia.Ics.MessageNumber.Toolbars;
 using Xunit;
 
 namespace Zalvotia.Ics.HighFormwork;
@@ -76,4 +77,22 @@ public class HighFormworkTests
     [Fact]
     public async Task Report_keeps_the_largest_magnitude_of_each_ten_minutes() =>
         Assert.Equal([5, -7, 2], (await Records.GetReportListAsync(new(_clientId, Start, Start.AddMinutes(30)))).Items.Select(x => x.Weight));
+
+    [Fact]
+    public async Task Close_stores_the_closing_fields()
+    {
+        var id = Get<HighFormworkDbContext>().HighFormworkRecords.First().Id;
+        await Records.CloaseAsync(id, new(true, Start, null, "Li", "Wind", "Braced", "Safe"));
+        Get<HighFormworkDbContext>().ChangeTracker.Clear();
+        var record = await Records.GetAsync(id);
+        Assert.Equal((true, "Li", "Safe"), (record.IsClosed, record.CloserName, record.ProcessingResults));
+        await Assert.ThrowsAsync<EntityNotFoundException>(() => Records.CloaseAsync(Guid.NewGuid(), null));
+    }
+
+    [Fact]
+    public async Task Toolbar_counts_the_alarm_records_of_devices_with_a_node()
+    {
+        var info = Assert.Single((await Get<MessageNumberAppService>().GetListAsync()).Items);
+        Assert.Equal(("HighFormwork", "High formwork", 3), (info.Key, info.Name, info.Count));
+    }
 }

@@ -15,7 +15,7 @@ public class HighFormworkTests
     public HighFormworkTests()
     {
         var builder = WebApplication.CreateBuilder();
-        builder.Configuration["ConnectionStrings:Default"] = $"Data Source={Path.GetTempFileName()}";
+        builder.Configuration["ConnectionStrings:Default"] = $"Data Source={Guid.NewGuid()}.db";
         builder.Services.AddApplication<HighFormworkHttpApiHostModule>();
         _services = builder.Build().Services.CreateScope().ServiceProvider;
         var dbContext = Get<HighFormworkDbContext>();

@@ -38,7 +38,7 @@ public abstract class ReadOnlyAppService<TEntity, TEntityDto, TKey, TGetListInpu
     {
         await CheckPolicyAsync(GetListPolicyName);
         var query = await CreateFilteredQueryAsync(input);
-        var page = query.OrderBy(string.IsNullOrWhiteSpace(input.Sorting) ? "Id" : input.Sorting).Skip(input.SkipCount).Take(input.MaxResultCount);
+        var page = query.OrderBy(input.Sorting ?? "Id").Skip(input.SkipCount).Take(input.MaxResultCount);
         return new(await query.CountAsync(), await MapToGetListOutputDtosAsync(await page.ToListAsync()));
     }
 

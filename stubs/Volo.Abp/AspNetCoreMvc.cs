@@ -38,8 +38,8 @@ internal class AbpAutoApiControllers(List<Type> serviceTypes)
         var selector = action.Selectors[0];
         selector.AttributeRouteModel = new(new RouteAttribute($"api/app/{Kebab(action.Controller.ControllerName.Replace("AppService", ""))}{id}/{path}".TrimEnd('/')));
         selector.ActionConstraints.Add(new HttpMethodActionConstraint([verb]));
-        foreach (var metadata in selector.EndpointMetadata.OfType<IAuthorizeData>().ToList()) selector.EndpointMetadata.Remove(metadata);
-        foreach (var parameter in action.Parameters.Where(p => verb is "POST" or "PUT" && p.ParameterType.IsClass && p.ParameterType != typeof(string)))
+        ((List<object>)selector.EndpointMetadata).RemoveAll(metadata => metadata is IAuthorizeData);
+        foreach (var parameter in action.Parameters.Where(p => verb is "POST" or "PUT" && p.ParameterType.IsClass))
             parameter.BindingInfo = new BindingInfo { BindingSource = BindingSource.Body };
     }
 
@@ -51,12 +51,12 @@ internal class AbpAutoApiControllers(List<Type> serviceTypes)
         if ((await next()).Exception == null) await transaction.CommitAsync();
     }
 
-    public void OnException(ExceptionContext context)
+    public void OnException(ExceptionContext context) => context.Result = context.Exception switch
     {
-        if (context.Exception is EntityNotFoundException or AbpAuthorizationException)
-            context.Result = new StatusCodeResult(context.Exception is EntityNotFoundException ? 404 : 403);
-        context.ExceptionHandled = context.Result != null;
-    }
+        EntityNotFoundException => new NotFoundResult(),
+        AbpAuthorizationException => new StatusCodeResult(403),
+        _ => null
+    };
 
     private static string Kebab(string name) => Regex.Replace(name, "(?<!^)[A-Z]", "-$0").ToLower();
 }

@@ -37,7 +37,7 @@ public static class AbpApplicationServiceCollectionExtensions
             services.AddTransient(type, provider =>
             {
                 var service = ActivatorUtilities.CreateInstance(provider, type);
-                if (service is ApplicationService applicationService) applicationService.ServiceProvider = provider;
+                (service as ApplicationService)?.ServiceProvider = provider;
                 return service;
             });
             foreach (var serviceType in type.GetInterfaces()) services.AddTransient(serviceType, provider => provider.GetRequiredService(type));

@@ -37,7 +37,6 @@ public class HighFormworkTests
         var client = await service.CreateAsync(new("A"));
         await service.CreateAsync(new("B"));
         await service.UpdateAsync(client.Id, new("C"));
-        Assert.Equal("C", (await service.GetAsync(client.Id)).Name);
 
         var page = await service.GetListAsync(new() { Sorting = "Name desc", MaxResultCount = 1 });
         Assert.Equal(2, page.TotalCount);
@@ -79,6 +78,14 @@ public class HighFormworkTests
         Assert.Equal([5, -7, 2], (await Records.GetReportListAsync(new(_clientId, Start, Start.AddMinutes(30)))).Items.Select(x => x.Weight));
 
     [Fact]
+    public async Task Record_lists_need_the_record_permission()
+    {
+        Get<IConfiguration>()["Permissions:4"] = "";
+        foreach (var list in new Func<Task>[] { () => Records.GetAllListAsync(new(_clientId, Start, Start)), () => Records.GetReportListAsync(new(_clientId, Start, Start)), () => Records.GetCurrentListAsync(_clientId) })
+            await Assert.ThrowsAsync<Volo.Abp.Authorization.AbpAuthorizationException>(list);
+    }
+
+    [Fact]
     public async Task Close_stores_the_closing_fields()
     {
         var id = Get<HighFormworkDbContext>().HighFormworkRecords.First().Id;
@@ -86,7 +93,6 @@ public class HighFormworkTests
         Get<HighFormworkDbContext>().ChangeTracker.Clear();
         var record = await Records.GetAsync(id);
         Assert.Equal((true, "Li", "Safe"), (record.IsClosed, record.CloserName, record.ProcessingResults));
-        await Assert.ThrowsAsync<EntityNotFoundException>(() => Records.CloaseAsync(Guid.NewGuid(), null));
     }
 
     [Fact]

@@ -10,9 +10,8 @@ public class HighFormworkEntityFrameworkCoreModule : AbpModule
 {
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
-        context.Services
-            .AddDbContext<HighFormworkDbContext>((provider, options) => options.UseSqlite(provider.GetRequiredService<IConfiguration>().GetConnectionString("Default")))
-            .AddScoped<DbContext>(provider => provider.GetRequiredService<HighFormworkDbContext>());
+        context.Services.AddDbContext<DbContext, HighFormworkDbContext>((provider, options) =>
+            options.UseSqlite(provider.GetRequiredService<IConfiguration>().GetConnectionString("Default")));
     }
 }
 

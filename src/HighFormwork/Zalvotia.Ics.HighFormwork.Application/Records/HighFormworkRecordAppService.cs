@@ -49,6 +49,7 @@ public class HighFormworkRecordAppService :
     
     public virtual async Task<ListResultDto<HighFormworkRecordDto>> GetCurrentListAsync(Guid clientId)
     {
+        await CheckPolicyAsync(GetListPolicyName);
         var list = await _clientNodeRepository.GetListAsync(clientId);
         //获取设备号
         //缓存中获取数据，
@@ -95,6 +96,7 @@ public class HighFormworkRecordAppService :
     /// <returns></returns>
     public virtual async Task<ListResultDto<HighFormworkRecordDto>> GetAllListAsync(HighFormworkRecordRequestDto input)
     {
+        await CheckPolicyAsync(GetListPolicyName);
         var list = await _clientNodeRepository.GetListAsync(input.ClientId);
         string[] deviceNoArr= list.Select(item => item.DeviceNo).ToArray();
      
@@ -113,6 +115,7 @@ public class HighFormworkRecordAppService :
     
     public virtual async Task<ListResultDto<HighFormworkRecordDto>> GetReportListAsync(HighFormworkRecordRequestDto input)
     {
+        await CheckPolicyAsync(GetListPolicyName);
         var list = await _clientNodeRepository.GetListAsync(input.ClientId);
         string[] deviceNoArr= list.Select(item => item.DeviceNo).ToArray();
      

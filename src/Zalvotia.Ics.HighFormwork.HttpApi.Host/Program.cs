@@ -3,6 +3,6 @@ using Zalvotia.Ics.HighFormwork;
 var builder = WebApplication.CreateBuilder(args);
 builder.Services.AddApplication<HighFormworkHttpApiHostModule>();
 var app = builder.Build();
-app.Services.CreateScope().ServiceProvider.GetRequiredService<HighFormworkDbContext>().Database.EnsureCreated();
+using (var scope = app.Services.CreateScope()) scope.ServiceProvider.GetRequiredService<HighFormworkDbContext>().Database.EnsureCreated();
 app.MapControllers();
 app.Run();

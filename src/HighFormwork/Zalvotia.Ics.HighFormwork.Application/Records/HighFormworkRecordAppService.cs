@@ -102,11 +102,9 @@ public class HighFormworkRecordAppService :
      
         var query = await _repository.GetQueryableAsync();
         
-        var query2 = query
+        var items = await _repository.AsyncExecuter.ToListAsync(query
             .Where(x =>deviceNoArr.Contains(x.DeviceNo) && x.RecordTime >= input.StartTime && x.RecordTime <input.EndTime)
-            .OrderBy(x => x.RecordTime);
-        
-        var items = await _repository.AsyncExecuter.ToListAsync(query2);
+            .OrderBy(x => x.RecordTime));
         
         return new ListResultDto<HighFormworkRecordDto>(
            await MapToGetListOutputDtosAsync(items)
@@ -121,11 +119,9 @@ public class HighFormworkRecordAppService :
      
         var query = await _repository.GetQueryableAsync();
         
-        var query2 = query
+        var items = await _repository.AsyncExecuter.ToListAsync(query
             .Where(x =>deviceNoArr.Contains(x.DeviceNo) && x.RecordTime >= input.StartTime && x.RecordTime <input.EndTime)
-            .OrderBy(x => x.RecordTime);
-        
-        var items = await _repository.AsyncExecuter.ToListAsync(query2);
+            .OrderBy(x => x.RecordTime));
 
         List<HighFormworkRecordDto> dtoList = new List<HighFormworkRecordDto>();
         var currentTime = input.StartTime;
